@@ -1,6 +1,5 @@
 using UnityEngine;
 using Photon.Pun;
-using UnityEngine.SocialPlatforms;
 /// <summary>
 /// Class behaviour driven by HP: at 3 HP or more habilidades[1] is active, at 2 or less it switches
 /// to habilidades[0] and can push its target.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using Photon.Pun;
-using Photon.Realtime;
 /// <summary>
 /// Singleton: the first instance is kept across scene loads and later copies destroy themselves.
 /// </summary>

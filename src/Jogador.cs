@@ -170,6 +170,8 @@ public class Jogador : MonoBehaviour
         initTurn = true;
         foreach (GameObject tropaObject in tropas)
         {
+            // Empty slots, and those of troops that died, are passed over.
+            if (tropaObject == null) continue;
             Tropa tropa = tropaObject.GetComponent<Tropa>();
             if (tropa != null && tropaObject.active)
             {                        
@@ -184,6 +186,7 @@ public class Jogador : MonoBehaviour
     {
         foreach (GameObject tropaObject in tropas)
         {
+            if (tropaObject == null) continue;
             Tropa tropa = tropaObject.GetComponent<Tropa>();
             if (tropa != null && tropaObject.active)
             {
@@ -235,6 +238,7 @@ public class Jogador : MonoBehaviour
     {        
         foreach(GameObject tropaObject in tropas)
         {
+            if (tropaObject == null) continue;
             Tropa tropa = tropaObject.GetComponent<Tropa>();
             if(tropa != null)
             {
@@ -251,6 +255,7 @@ public class Jogador : MonoBehaviour
         initTurn = false;
         foreach (GameObject tropaObject in tropas)
         {
+            if (tropaObject == null) continue;
             Tropa tropa = tropaObject.GetComponent<Tropa>();
             if(tropa != null)
             {
