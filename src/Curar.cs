@@ -30,7 +30,7 @@ public class Curar : Habilidade
                 {
                     Tropa hitTeste = hit.collider.GetComponent<Tropa>();
 
-                    if (hitTeste.HP != hitTeste.classe.VidaMax)
+                    if (hitTeste.HP < hitTeste.classe.VidaMax)
                     {
                         if (hitTeste.actualTile.inRange)
                         {
@@ -48,8 +48,7 @@ public class Curar : Habilidade
         classe.tropa.animator.SetTrigger("Habilidade");
         classe.tropa.transform.LookAt(alvo.tropa.transform);
         AttackFeedback.FeedBack("+ " + x.ToString(), alvo.tropa.feedbackPos, alvo.tropa.playerNum);
-        // No cap at VidaMax: a unit at 5 of 6 HP healed by x=2 ends at 7.
-        alvo.tropa.HP += x;
+        alvo.tropa.HP = Mathf.Min(alvo.tropa.HP + x, alvo.tropa.classe.VidaMax);
         base.UsaHabilidade(alvo);
     }
 }

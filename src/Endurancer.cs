@@ -7,6 +7,7 @@ public class Endurancer : Classe
 {
     private void Start()
     {
+        VidaMax = tropa.HP;
         VidaAnt = tropa.HP;
         habilidades[1].enabled = true;
         habilidades[0].enabled = false;

@@ -84,6 +84,11 @@ namespace UnityEngine
         public static int Range(int minInclusive, int maxExclusive) { return dados.Next(minInclusive, maxExclusive); }
     }
 
+    public static class Mathf
+    {
+        public static int Min(int a, int b) { return a < b ? a : b; }
+    }
+
     public static class Time
     {
         public static float deltaTime { get { return 0.02f; } }

@@ -323,12 +323,12 @@ public class PartidaTests
         Passar(11);
         Clique(5, 2);
         Habilidade();
-        T("InfDeMaca 1").HP = 3;
+        T("Endurancer 1").HP = 5;
         Clique(4, 2);
         Assert.Equal(4, T("LadySalazar 1").HP);
         Assert.True(curar.UsandoHabilidade);
-        Clique(3, 2);
-        Assert.Equal(5, T("InfDeMaca 1").HP);
+        Clique(2, 2);
+        Assert.Equal(6, T("Endurancer 1").HP);
         Assert.Contains("+ 2", Textos());
         Assert.False(curar.UsandoHabilidade);
         Assert.True(TurnManager.players[1].turn);
