@@ -25,13 +25,11 @@ public class SpawnPlayers : MonoBehaviour
         {
             // PhotonNetwork.Instantiate looks the prefab up by name, so it must be a network
             // prefab that PUN can load.
-            PhotonNetwork.Instantiate(p1.name, Vector3.zero, Quaternion.identity);
-            NetworkController.NC.jogadorN.jogador = p1.GetComponent<Jogador>();
+            NetworkController.NC.jogadorN.jogador = PhotonNetwork.Instantiate(p1.name, Vector3.zero, Quaternion.identity).GetComponent<Jogador>();
         }
         else
         {
-            PhotonNetwork.Instantiate(p2.name, Vector3.zero, Quaternion.identity);
-            NetworkController.NC.jogadorN.jogador = p2.GetComponent<Jogador>();
+            NetworkController.NC.jogadorN.jogador = PhotonNetwork.Instantiate(p2.name, Vector3.zero, Quaternion.identity).GetComponent<Jogador>();
         }
 
         view.RPC("Spawno", RpcTarget.All);

@@ -85,6 +85,7 @@ public class PartidaTests
         Assert.False(TurnManager.players[1].turn);
         Assert.True(TurnManager.SetandoTropas && TurnManager.isMoveTurn);
         Assert.Equal(6, TurnManager.players[1].numDeTropas);
+        Assert.Same(TurnManager.players[0], NetworkController.NC.jogadorN.jogador);
     }
 
     [Fact]
