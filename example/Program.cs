@@ -12,8 +12,10 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
+        // An optional number seeds the dice, so a session, its opening roll included, repeats.
+        if (args.Length > 0) UnityEngine.Random.InitState(int.Parse(args[0]));
         Cenas.Registra();
         SceneManager.LoadScene(0);
         Host.Frame();

@@ -50,8 +50,8 @@ public class TurnManager : MonoBehaviour
         }
         else
         {            
-            players[0].turn = true;
-            isPlayerOne = true;
+            players[1].turn = true;
+            isPlayerOne = false;
         }
         // The match opens in the placement phase, with movement as the first action phase.
         SetandoTropas = true;

@@ -23,6 +23,8 @@ public class PartidaTests
         Cenas.Registra();
         SceneManager.LoadScene(0);
         Host.Frame();
+        // The opening roll is then 3, which gives player 1 the first turn.
+        Random.InitState(1);
         SceneManager.LoadScene(1);
         Program.Espera(0.1f);
     }
@@ -86,6 +88,11 @@ public class PartidaTests
         Assert.True(TurnManager.SetandoTropas && TurnManager.isMoveTurn);
         Assert.Equal(6, TurnManager.players[1].numDeTropas);
         Assert.Same(TurnManager.players[0], NetworkController.NC.jogadorN.jogador);
+        Random.InitState(0);
+        SceneManager.LoadScene(1);
+        Program.Espera(0.1f);
+        Assert.True(TurnManager.players[1].turn && !TurnManager.isPlayerOne);
+        Assert.False(TurnManager.players[0].turn);
     }
 
     [Fact]
