@@ -32,7 +32,7 @@ public class Tropa : WorcMove
     public Animator animator;
     public GameObject feedbackPos;
     /// <summary>
-    /// FixedUpdate keeps this current and also keeps the tile's tropa field pointing back at this
+    /// Update keeps this current and also keeps the tile's tropa field pointing back at this
     /// troop.
     /// </summary>
     public Tile actualTile;
@@ -48,7 +48,7 @@ public class Tropa : WorcMove
         Init();  
     }
 
-    void FixedUpdate()
+    void Update()
     {
         Debug.DrawRay(transform.position, transform.forward);
         // A downward ray of one unit finds the tile underneath. The old tile's back reference is
