@@ -9,7 +9,7 @@ public class Furia : Habilidade
     private void Start()
     {
         tropa = classe.tropa;
-        // x still holds its Inspector value here because VerifyStats has not run yet.
+        VerifyStats();
         classe.bonusDano = x;
         habDesc = "Você causa " + x.ToString() + " pontos de dano extra ao acertar um ataque em um oponente.";
     }

@@ -81,8 +81,7 @@ public class Jogador : MonoBehaviour
 
             // The recoloring above runs on every client, but only the owning client reads mouse
             // input.
-            if (!view.IsMine) return;
-            if (Input.GetMouseButtonUp(0))
+            if (view.IsMine && Input.GetMouseButtonUp(0))
             {
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit))
                 {                                        

@@ -272,14 +272,14 @@ public class Tropa : WorcMove
             //Verificar Sucesso
             if (myRes > catchRes)
             {                
-                AttackFeedback.FeedBack(AtkRoll + " + " + (this.Atk + myRes), feedbackPos, playerNum);
-                AttackFeedback.FeedBack(DefRoll + " + " + (tropa.Def + catchRes), tropa.feedbackPos, tropa.playerNum);
+                AttackFeedback.FeedBack(AtkRoll + " + " + (this.Atk + this.BonusAtk), feedbackPos, playerNum);
+                AttackFeedback.FeedBack(DefRoll + " + " + (tropa.Def + tropa.BonusDef), tropa.feedbackPos, tropa.playerNum);
                 StartCoroutine(WaitToAttack(tropa, false));
             }
             else if (catchRes >= myRes)
             {                                
-                AttackFeedback.FeedBack(AtkRoll + " + " + (this.Atk + myRes), feedbackPos, playerNum);
-                AttackFeedback.FeedBack(DefRoll + " + " + (tropa.Def + catchRes), tropa.feedbackPos, tropa.playerNum);
+                AttackFeedback.FeedBack(AtkRoll + " + " + (this.Atk + this.BonusAtk), feedbackPos, playerNum);
+                AttackFeedback.FeedBack(DefRoll + " + " + (tropa.Def + tropa.BonusDef), tropa.feedbackPos, tropa.playerNum);
                 StartCoroutine(WaitToDefend(tropa, false));                
             }
         }

@@ -60,8 +60,9 @@ public class VooDeCombate : Habilidade
             coletando = true;
         }
         initHab = true;
-        // Every adjacent ally becomes eligible and is added to tropasPresentes. This runs again
-        // after each pickup, adding the remaining allies to the count again.
+        // Every adjacent ally becomes eligible. This runs again after each pickup, so the count
+        // starts from the allies already carried and adds those still adjacent.
+        bolsinhaDeTropas.tropasPresentes = bolsinhaDeTropas.tropasNaBolsinha;
         foreach (Tropa t in classe.tropa.tropasAliadas)
         {
             t.closeEnough = true;
