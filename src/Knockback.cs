@@ -27,10 +27,10 @@ public class Knockback : Habilidade
         Vector3 cima = new Vector3(0, 0, 1);
         Vector3 esquerda = new Vector3(-1, 0, 0);
         Vector3 direita = new Vector3(1, 0, 0);
-        Vector3 bx = baixo + esquerda;
-        Vector3 bxx = baixo + direita;
-        Vector3 cx = cima + esquerda;
-        Vector3 cxx = cima + direita;
+        Vector3 baixoEsquerda = baixo + esquerda;
+        Vector3 baixoDireita = baixo + direita;
+        Vector3 cimaEsquerda = cima + esquerda;
+        Vector3 cimaDireita = cima + direita;
         // Direction comes from exact float equality of x or z; positions off the grid by tiny
         // amounts fall through to the diagonal cases or match nothing.
         if (npc.transform.position.x == transform.position.x && npc.transform.position.z < transform.position.z)
@@ -79,9 +79,9 @@ public class Knockback : Habilidade
         {
             for (int i = 0; i < x; i++)
             {
-                if (Physics.Raycast(npc.transform.position + bx, -Vector3.up, 1))
+                if (Physics.Raycast(npc.transform.position + baixoEsquerda, -Vector3.up, 1))
                 {
-                    npc.transform.position += bx;
+                    npc.transform.position += baixoEsquerda;
                 }
             }
         }
@@ -89,9 +89,9 @@ public class Knockback : Habilidade
         {
             for (int i = 0; i < x; i++)
             {
-                if (Physics.Raycast(npc.transform.position + bxx, -Vector3.up, 1))
+                if (Physics.Raycast(npc.transform.position + baixoDireita, -Vector3.up, 1))
                 {
-                    npc.transform.position += bxx;
+                    npc.transform.position += baixoDireita;
                 }
             }
         }
@@ -99,9 +99,9 @@ public class Knockback : Habilidade
         {
             for (int i = 0; i < x; i++)
             {
-                if (Physics.Raycast(npc.transform.position + cx, -Vector3.up, 1))
+                if (Physics.Raycast(npc.transform.position + cimaEsquerda, -Vector3.up, 1))
                 {
-                    npc.transform.position += cx;
+                    npc.transform.position += cimaEsquerda;
                 }
             }
         }
@@ -109,9 +109,9 @@ public class Knockback : Habilidade
         {
             for (int i = 0; i < x; i++)
             {
-                if (Physics.Raycast(npc.transform.position + cxx, -Vector3.up, 1))
+                if (Physics.Raycast(npc.transform.position + cimaDireita, -Vector3.up, 1))
                 {
-                    npc.transform.position += cxx;
+                    npc.transform.position += cimaDireita;
                 }
             }
         }
