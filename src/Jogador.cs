@@ -117,10 +117,9 @@ public class Jogador : MonoBehaviour
 
                         mngUI.ViewTropa(tropaSelecionada.GetComponent<Tropa>());
 
-                        string s = this.name + " selecionou a " + tropaSelecionada.gameObject.name;
                         // The log text is placed on EventManager before the event fires, so
                         // listeners read it from there.
-                        EventManager.EM.s = s;
+                        EventManager.EM.s = this.name + " selecionou a " + tropaSelecionada.name;
                         EventManager.EM.OnHighLight.Invoke();
                     }
                     else if(hit.collider.tag == "P" + enemyNum)
@@ -241,7 +240,7 @@ public class Jogador : MonoBehaviour
             Tropa tropa = tropaObject.GetComponent<Tropa>();
             if(tropa != null)
             {
-                tropa.gameObject.GetComponent<Tropa>().agiu = false;
+                tropa.agiu = false;
             }
         }
     }
@@ -258,7 +257,7 @@ public class Jogador : MonoBehaviour
             Tropa tropa = tropaObject.GetComponent<Tropa>();
             if(tropa != null)
             {
-                tropa.gameObject.GetComponent<Tropa>().tentoAgir = false;
+                tropa.tentoAgir = false;
             }
         }
     }

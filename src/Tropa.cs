@@ -120,8 +120,7 @@ public class Tropa : WorcMove
                                 if (teste < 3)
                                 {
                                     AttackFeedback.FeedBack("Você desengajou e pode se mover: " + teste, feedbackPos, playerNum);
-                                    string s = this.name + " se moveu para " + tile.row + " coluna " + tile.column;
-                                    EventManager.EM.s = s;
+                                    EventManager.EM.s = this.name + " se moveu para " + tile.row + " coluna " + tile.column;
                                     EventManager.EM.OnMove.Invoke();
                                     BoardManager.view.RPC("TropaMoveToTile", RpcTarget.All, actualTile.row, actualTile.column, tile.row, tile.column);                                    
                                 }
@@ -135,8 +134,7 @@ public class Tropa : WorcMove
                             else
                             {
                                 BoardManager.view.RPC("TropaMoveToTile", RpcTarget.All, actualTile.row, actualTile.column, tile.row, tile.column);
-                                string s = this.name + " se moveu para " + tile.row + " coluna " + tile.column;
-                                EventManager.EM.s = s;
+                                EventManager.EM.s = this.name + " se moveu para " + tile.row + " coluna " + tile.column;
                                 EventManager.EM.OnMove.Invoke();                               
                             }                            
                         }
@@ -150,7 +148,6 @@ public class Tropa : WorcMove
                 }
                 else if(hit.collider.tag == "P" + enemyNum)
                 {                    
-                    Engajamento myEngajamento = GetComponentInChildren<Engajamento>();
                     Engajamento catchEngajamento = hit.collider.GetComponentInChildren<Engajamento>();
                     Tropa catchTropa = hit.collider.GetComponent<Tropa>();                    
                     
@@ -189,19 +186,18 @@ public class Tropa : WorcMove
     /// </summary>
     public void AtaqueSucesso(Tropa tropa, bool hab)
     {
-        string s = this.name + " atacou " + tropa.name;
-        EventManager.EM.s = s;
+        EventManager.EM.s = this.name + " atacou " + tropa.name;
         EventManager.EM.OnAttack.Invoke();
         this.classe.atacando = true;
         this.classe.alvo = tropa;
         tropa.HP -= (this.classe.dano + this.classe.bonusDano);                                                
         tropa.animator.SetTrigger("Damaged");                                
         this.classe.atacando = false;
-        AttackFeedback.FeedBack("-" + ((this.classe.dano + this.classe.bonusDano)).ToString(), tropa.feedbackPos, tropa.playerNum);
+        AttackFeedback.FeedBack("-" + (this.classe.dano + this.classe.bonusDano).ToString(), tropa.feedbackPos, tropa.playerNum);
 
         if(!hab)
         {                
-            TropasManager.EndTurn(GetComponent<WorcMove>(), true);
+            TropasManager.EndTurn(this, true);
         }                                                  
     }
 
@@ -216,7 +212,7 @@ public class Tropa : WorcMove
 
         if(!hab)
         {            
-            TropasManager.EndTurn(GetComponent<WorcMove>(), true);
+            TropasManager.EndTurn(this, true);
         }
     }
 
